@@ -1,0 +1,5 @@
+CREATE TABLE TSensitiveWord
+(
+    Source NVARCHAR(100) NOT NULL PRIMARY KEY,
+    Destination NVARCHAR(100) NOT NULL
+);
