@@ -55,13 +55,11 @@ namespace Selravan.YouYTube.Utility
                     requestStream.Write(bytes, 0, bytes.Length);
                 }
 
-                var httpResponse = (HttpWebResponse)request.GetResponse();
-                using (var streamReader = new System.IO.StreamReader(httpResponse.GetResponseStream()))
+                using (var streamReader = new System.IO.StreamReader(request.GetResponse().GetResponseStream()))
                 {
                     // Only the first line of the reply decides the result, and it must be exactly
                     // "true".
-                    var line = streamReader.ReadLine();
-                    return line == "true";
+                    return streamReader.ReadLine() == "true";
                 }
             }
             catch
