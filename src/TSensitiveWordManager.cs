@@ -39,8 +39,7 @@ namespace Selravan.YouYTube.Utility
             words = new Dictionary<string, string>();
             using (TDataContext db = new TDataContext())
             {
-                var sensitives = db.TSensitiveWords;
-                foreach (TSensitiveWord s in sensitives)
+                foreach (TSensitiveWord s in db.TSensitiveWords)
                 {
                     // Add throws on a repeated Source value, so duplicate rows in the table make
                     // loading fail.
@@ -50,9 +49,8 @@ namespace Selravan.YouYTube.Utility
 
             // The cached list is dropped when the TSensitiveWord table changes, so the next call
             // reloads it from the database.
-            var sqlDependency = new SqlCacheDependency("yyt", "TSensitiveWord");
             HttpContext.Current.Cache.Insert(
-                CacheKey, words, sqlDependency);
+                CacheKey, words, new SqlCacheDependency("yyt", "TSensitiveWord"));
 
             return words;
         }
